@@ -225,7 +225,6 @@ public class PlayerControl : MonoBehaviour {
                 GetComponent<Animator>().SetInteger("HitCount", 0);
                 canHit = true;
                 hitNum = 0;
-                return;
             }
             else if (GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Punch 2") && hitNum >= 3)
             {
