@@ -93,16 +93,10 @@ public static class Commands
                 Console.WriteLine(target.name + " active = " + target.activeInHierarchy);
                 foreach (Component component in target.components)
                 {
-                    foreach (MemberInfo member in component.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public))
+                    foreach (MemberInfo member in component.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public).Where(m => (m is FieldInfo || m is PropertyInfo) && m.DeclaringType.IsSubclassOf(typeof(Component))))
                     {
-                        if (member.DeclaringType.IsSubclassOf(typeof(Component)))
-                        {
-                            object value = member is FieldInfo field ? field.GetValue(component) : member is PropertyInfo property ? property.GetValue(component) : member;
-                            if (value != member)
-                            {
-                                Console.WriteLine(component.GetType().Name + "." + member.Name + " = " + Format(value));
-                            }
-                        }
+                        object value = member is FieldInfo field ? field.GetValue(component) : ((PropertyInfo)member).GetValue(component);
+                        Console.WriteLine(component.GetType().Name + "." + member.Name + " = " + Format(value));
                     }
                 }
                 break;
