@@ -21,14 +21,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject go)
-            {
-                Engine.scene.Remove(go);
-            }
-            else if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-            }
+            Engine.scene.Remove(obj as GameObject);
         }
 
         public override string ToString()
@@ -53,7 +46,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -166,7 +158,7 @@ namespace UnityEngine
         {
             scene.Clear();
             waiting.Clear();
-            now = Time.time = 0;
+            now = 0;
         }
 
         internal static void Schedule(float delay, Action action)
@@ -179,7 +171,6 @@ namespace UnityEngine
             frame++;
             now += deltaTime;
             Time.deltaTime = deltaTime;
-            Time.time = (float)now;
             foreach (string message in new[] { "Start", "Update" })
             {
                 foreach (MonoBehaviour script in scene.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
@@ -216,7 +207,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time;
     }
 
     public enum KeyCode { C, LeftShift, P, X }

@@ -119,7 +119,7 @@ public class JobTests
         Assert.Equal(true, Parameter("PLAYER", "Kill Strangle"));
         EnemyAIScript enemy = Get<EnemyAIScript>("ENEMY");
         Assert.False(enemy.agent.enabled);
-        Assert.False(enemy.bodyHitArea.activeSelf || enemy.hitBox1.activeSelf || enemy.hitBox2.activeSelf);
+        Assert.False(Active("ENEMY BODY HIT AREA") || Active("ENEMY HIT BOX 1") || Active("ENEMY HIT BOX 2"));
         Assert.False(Get<CapsuleCollider>("ENEMY").enabled);
         Assert.False(Get<AudioSource>("SOUND MANAGER").isPlaying);
 
@@ -136,7 +136,7 @@ public class JobTests
         enemy.hitBox2 = null;
         Commands.Run("send PLAYER AssassninateEnemy");
         Commands.Run("wait 0.5");
-        Assert.True(enemy.agent.enabled && enemy.bodyHitArea.activeSelf && enemy.hitBox1.activeSelf);
+        Assert.True(enemy.agent.enabled && Active("ENEMY BODY HIT AREA") && Active("ENEMY HIT BOX 1"));
         Assert.False(Get<CapsuleCollider>("ENEMY").enabled);
         Assert.Equal(true, Parameter("PLAYER", "Kill"));
         Assert.Equal(true, Parameter("ENEMY", "Assassinate"));
