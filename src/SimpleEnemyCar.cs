@@ -31,7 +31,7 @@ public class SimpleEnemyCar : MonoBehaviour
                 Debug.DrawLine(eye.position, hit.point, Color.red);
 
 
-                if (hit.collider.gameObject.name == "PLAYER")
+                if (hit.collider.gameObject.tag == "Player")
                 {
 
                     // Latches so the failure and event fire only once.

@@ -11,10 +11,10 @@ public class TriggerGenericScript : MonoBehaviour {
 	public UnityEvent onExit;
 
 	/// <summary>
-	/// Enter fires only for an object named PLAYER. Exit fires only for an object tagged Player.
+	/// Enter and exit fire only for an object tagged Player.
 	/// </summary>
 	void OnTriggerEnter(Collider other){
-		if (other.gameObject.name == "PLAYER") {
+		if (other.gameObject.tag == "Player") {
 			onEnter.Invoke ();
 		}
 	}

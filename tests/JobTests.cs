@@ -191,6 +191,12 @@ public class JobTests
         Assert.Equal(1, output.Split('\n').Count(line => line == "Mission Failed"));
         Assert.Equal("You have been detected", Get<Text>("FAILED REASON").text);
         Assert.True(Active("MISSION FAILED"));
+
+        Play(0);
+        Find("PLAYER").name = "HERO";
+        Commands.Run("move HERO 25 0 0");
+        Commands.Run("wait 0.1");
+        Assert.True(Get<SimpleEnemyCar>("ENEMY CAR").detectedPlayer);
     }
 
     [Fact]
@@ -268,7 +274,7 @@ public class JobTests
     }
 
     [Fact]
-    public void TriggerZoneEnterNeedsTheNamePlayerAndExitTheTagPlayer()
+    public void TriggerZoneEnterAndExitNeedTheTagPlayer()
     {
         Play(0, "move ENEMY 0 0 49", "wait 0.1");
         Assert.False(Active("ZONE ALARM"));
@@ -278,9 +284,11 @@ public class JobTests
         Commands.Run("wait 0.1");
         Assert.True(Active("ZONE ALARM"));
 
+        Find("ZONE ALARM").SetActive(false);
         Find("ENEMY").tag = "Player";
         Commands.Run("move ENEMY 0 0 49");
         Commands.Run("wait 0.1");
+        Assert.True(Active("ZONE ALARM"));
         Commands.Run("move ENEMY 0 0 20");
         Commands.Run("wait 0.1");
         Assert.False(Active("ZONE ALARM"));
